@@ -10,6 +10,9 @@ public class CanvasScalerManager : MonoBehaviour
     /// </summary>
     void Awake()
     {
+        _scaler = GetComponent<CanvasScaler>();
+        // Screens wider than the 540 x 960 reference layout match height, the others match width.
+        _scaler.matchWidthOrHeight = ((float)Screen.width / Screen.height > 540f / 960f) ? 1 : 0;
     }
 
     

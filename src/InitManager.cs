@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using UnityMyCommon;
 using UnityMyGoogleAds;
 using UnityMyUnityAds;
 using UnityMyMultiLanguage;
