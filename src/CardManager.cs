@@ -44,13 +44,10 @@ public class CardManager : MonoBehaviour {
 
     public void CreateCardDeck(int cardCount)
     {
-        // Every kind needs its sprite, and at least one kind is needed.
-        int typeCount = Math.Max(1, Math.Min(CardTypeCount, _spriteCards.Length));
-
         _cardDeck.Clear();
         for (int i = 0; i < cardCount; i++)
         {
-            _cardDeck.Add(i % typeCount);
+            _cardDeck.Add(i % CardTypeCount);
         }
 
         for (int i = _cardDeck.Count - 1; i > 0; i--)

@@ -197,7 +197,8 @@ namespace UnityPlayer
         static void Build(Builds.Scene scene)
         {
             var components = scene.Components.Select(type => new GameObject(type.Name).AddComponent(type)).ToList();
-            var candidates = components.Concat(Engine.Objects.Where(o => o.dontDestroyOnLoad).SelectMany(o => o.components)).ToList();
+            var candidates = components.Concat(Engine.Objects.Where(o => o.dontDestroyOnLoad).SelectMany(o => o.components))
+                .Where(c => !(c is Transform)).ToList();
             foreach (var component in components)
             {
                 foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
