@@ -27,12 +27,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random _random = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            _random = new System.Random(seed);
-        }
+        static readonly System.Random _random = new System.Random();
 
         /// <summary>The upper bound is excluded, as in Unity's int overload.</summary>
         public static int Range(int min, int max)

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
+using UnityMyGoogleAds;
 using Xunit;
 
 public class GameTests : PlayTest
@@ -165,5 +166,71 @@ public class GameTests : PlayTest
 
         Assert.Contains("Normal Mode !!", Type("GameController ReplayGame"));
         Assert.Equal(40, Find<GameController>().CardCount);
+    }
+
+    [Fact]
+    public void ATapAdShowsEveryFourToSixTurnsAfterTwoGames()
+    {
+        PlayerPrefs.SetInt("PlayCount", 2);
+        JoinAndStart(0, 1);
+        int turns = 1;
+        while (!Menu._tapAdFrame.activeSelf)
+        {
+            PlayTurn(0);
+            turns++;
+        }
+
+        Assert.InRange(turns, 4, 6);
+        Assert.Contains("Banner ad hidden: 500x416 at Center", Type("GameController OnCloseTapAd"));
+        Assert.False(Menu._tapAdFrame.activeSelf);
+        Assert.True(Menu._buttonIndex.interactable);
+    }
+
+    [Fact]
+    public void LeavingAsksFirstAndTheThirdExitOrReplayOpensTheReview()
+    {
+        PlayerPrefs.SetInt("PlayCount", 3);
+        Launch("game", "IndexController OnButtonPlayClick");
+
+        Assert.Contains("Interstitial ad shown", Type("GameMenuManager ShowHidePanelConfirmBackToIndex true"));
+        Assert.True(Menu._panelConfirmBackToIndex.activeSelf);
+        Type("GameMenuManager BackToIndex");
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+
+        Type("IndexController OnButtonPlayClick", "GameController ReplayGame");
+        Assert.Equal(1, PlayerPrefs.GetInt("IsCommented"));
+        Type("GameController GoToIndex", "IndexController OnButtonPlayClick");
+        Assert.Equal(2, PlayerPrefs.GetInt("IsCommented"));
+
+        Type("GameController ReplayGame");
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.True(Find<CommentController>()._commentPanel.activeSelf);
+    }
+
+    [Fact]
+    public void RemoveAdsInTheGameChangesTheLayoutOnlyWhenPaid()
+    {
+        Launch("game", "IndexController OnButtonPlayClick");
+        Assert.Contains("purchase_popup", Type("GameMenuManager OnButtonRemoveAdByPopUp"));
+        Assert.True(Menu._objRemoveAd.activeSelf);
+
+        UnityPurchasing.storePays = true;
+        string output = Type("GameMenuManager OnButtonRemoveAdByBar");
+
+        Assert.Contains("purchase_game_complete", output);
+        Assert.False(Menu._objRemoveAd.activeSelf);
+        Assert.Equal(new Vector2(0, -65), Menu._objGameMenuManager.GetComponent<RectTransform>().anchoredPosition);
+        Assert.True(AdMobManager._Instance.CheckIsDisabledAds());
+    }
+
+    [Theory]
+    [InlineData(3, false)]
+    [InlineData(4, true)]
+    public void TheRemoveAdTipShowsEveryFourthGame(int playCount, bool shown)
+    {
+        PlayerPrefs.SetInt("PlayCount", playCount);
+        Launch("game", "IndexController OnButtonPlayClick");
+
+        Assert.Equal(shown, Menu._panelRemoveAdTip.activeSelf);
     }
 }
