@@ -23,9 +23,11 @@ namespace GoogleMobileAds.Api
 
         internal static AdFailedToLoadEventArgs InvalidRequest(string adUnitId)
         {
+            string message = "Invalid request: '" + adUnitId + "' is not a valid ad unit ID";
+            UnityEngine.Debug.Log("-> Ad failed to load: " + message);
             return new AdFailedToLoadEventArgs
             {
-                Message = "Invalid request: '" + adUnitId + "' is not a valid ad unit ID"
+                Message = message
             };
         }
     }
