@@ -21,8 +21,7 @@ public class DemoTests : PlayTest
         Assert.DoesNotContain("_label", Type("MLScrollView ShowHideScrollView", "show"));
         Assert.Contains("_label \"English\"", Type("MLScrollView ShowHideScrollView", "show"));
 
-        toggles[1].isOn = true;
-        Type("MLScrollView OnSetLanguageButtonClick");
+        Type("CustomToggleGroup Select 1", "MLScrollView OnSetLanguageButtonClick");
 
         Assert.Equal("ChineseTraditional", MLManager._Instance.Language);
         Assert.Equal("開始玩", MLManager._Instance.Texts.PLAY);
