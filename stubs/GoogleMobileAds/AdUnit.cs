@@ -16,19 +16,21 @@ namespace GoogleMobileAds.Api
     {
         private static readonly Regex _validId = new Regex("^ca-app-pub-[0-9]+/[0-9]+$");
 
-        internal static bool CanLoad(string adUnitId)
+        /// <summary>
+        /// Answers one load of the ad: true when it loads; else raises its OnAdFailedToLoad with an
+        /// invalid-request message and returns false.
+        /// </summary>
+        internal static bool Answer(object ad, string adUnitId, EventHandler<AdFailedToLoadEventArgs> onAdFailedToLoad)
         {
-            return adUnitId != null && _validId.IsMatch(adUnitId);
-        }
-
-        internal static AdFailedToLoadEventArgs InvalidRequest(string adUnitId)
-        {
+            if (adUnitId != null && _validId.IsMatch(adUnitId))
+            {
+                return true;
+            }
             string message = "Invalid request: '" + adUnitId + "' is not a valid ad unit ID";
             UnityEngine.Debug.Log("-> Ad failed to load: " + message);
-            return new AdFailedToLoadEventArgs
-            {
-                Message = message
-            };
+            if (onAdFailedToLoad != null)
+                onAdFailedToLoad(ad, new AdFailedToLoadEventArgs { Message = message });
+            return false;
         }
     }
 

@@ -53,18 +53,9 @@ namespace GoogleMobileAds.Api
             if (_isDestroyed)
                 return;
 
-            if (AdUnit.CanLoad(_adUnitId))
-            {
-                _isLoaded = true;
-                if (OnAdLoaded != null)
-                    OnAdLoaded(this, EventArgs.Empty);
-            }
-            else
-            {
-                _isLoaded = false;
-                if (OnAdFailedToLoad != null)
-                    OnAdFailedToLoad(this, AdUnit.InvalidRequest(_adUnitId));
-            }
+            _isLoaded = AdUnit.Answer(this, _adUnitId, OnAdFailedToLoad);
+            if (_isLoaded && OnAdLoaded != null)
+                OnAdLoaded(this, EventArgs.Empty);
         }
 
         public void Show()

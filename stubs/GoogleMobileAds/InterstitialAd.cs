@@ -38,16 +38,7 @@ namespace GoogleMobileAds.Api
             if (_isDestroyed)
                 return;
 
-            if (AdUnit.CanLoad(_adUnitId))
-            {
-                _isLoaded = true;
-            }
-            else
-            {
-                _isLoaded = false;
-                if (OnAdFailedToLoad != null)
-                    OnAdFailedToLoad(this, AdUnit.InvalidRequest(_adUnitId));
-            }
+            _isLoaded = AdUnit.Answer(this, _adUnitId, OnAdFailedToLoad);
         }
 
         public bool IsLoaded()

@@ -45,16 +45,7 @@ namespace GoogleMobileAds.Api
         private void Answer(string adUnitId)
         {
             _adUnitId = adUnitId;
-            if (AdUnit.CanLoad(adUnitId))
-            {
-                _isLoaded = true;
-            }
-            else
-            {
-                _isLoaded = false;
-                if (OnAdFailedToLoad != null)
-                    OnAdFailedToLoad(this, AdUnit.InvalidRequest(adUnitId));
-            }
+            _isLoaded = AdUnit.Answer(this, adUnitId, OnAdFailedToLoad);
         }
 
         public bool IsLoaded()
