@@ -20,7 +20,6 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseFailureReason
     {
-        ProductUnavailable,
         PaymentDeclined
     }
 
@@ -163,13 +162,6 @@ namespace UnityEngine.Purchasing
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (builder._definitions.Count == 0)
-            {
-                Debug.Log("-> Store not initialized: no products");
-                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-                return;
-            }
-
             var store = new BillingStore(listener, builder._definitions);
             Debug.Log("-> Store initialized with products: "
                 + string.Join(", ", builder._definitions.ConvertAll(d => d.id)));
@@ -196,13 +188,6 @@ namespace UnityEngine.Purchasing
 
         public void InitiatePurchase(Product product)
         {
-            if (product == null || !_products.all.Contains(product))
-            {
-                Debug.Log("-> Store: no such product to buy");
-                _listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
-                return;
-            }
-
             if (UnityPurchasing.storePays)
             {
                 Debug.Log("-> Store: payment taken for " + product.definition.id);
