@@ -69,11 +69,11 @@ namespace UnityPlayer
                 else if (words[0] == "set" && words.Length >= 3 && words[1].Contains('.'))
                 {
                     string[] target = words[1].Split('.');
-                    Set(Find(target[0]), target[1], string.Join(" ", words.Skip(2)));
+                    Set(Find(target[0], true), target[1], string.Join(" ", words.Skip(2)));
                 }
                 else if (words.Length >= 2)
                 {
-                    Press(Find(words[0]), words[1], words.Skip(2).ToArray());
+                    Press(Find(words[0], false), words[1], words.Skip(2).ToArray());
                 }
                 else
                 {
@@ -87,14 +87,24 @@ namespace UnityPlayer
             Engine.Run();
         }
 
-        static Component Find(string name)
+        /// <summary>
+        /// A component of the loaded scene; the managers kept across scenes have no buttons, so only
+        /// their inspector values can be set.
+        /// </summary>
+        static Component Find(string name, bool withKept)
         {
-            Component component = Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).FirstOrDefault(c => c.GetType().Name == name);
+            Component component = Engine.Objects.Where(o => o.activeInHierarchy && (withKept || !Root(o).dontDestroyOnLoad))
+                .SelectMany(o => o.components).FirstOrDefault(c => c.GetType().Name == name);
             if (component == null)
             {
-                throw new ArgumentException("no " + name + " in the loaded scenes");
+                throw new ArgumentException("no " + name + (withKept ? "" : " with buttons") + " in the loaded scene");
             }
             return component;
+        }
+
+        static GameObject Root(GameObject gameObject)
+        {
+            return gameObject.transform.parent == null ? gameObject : Root(gameObject.transform.parent.gameObject);
         }
 
         /// <summary>Calls a public method of the component, as the button wired to it would.</summary>
