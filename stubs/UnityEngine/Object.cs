@@ -59,11 +59,7 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject gameObject = target is Component c ? c.gameObject : (GameObject)target;
-            while (gameObject.transform.parent != null)
-            {
-                gameObject = gameObject.transform.parent.gameObject;
-            }
-            gameObject.dontDestroyOnLoad = true;
+            gameObject.root.dontDestroyOnLoad = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -90,6 +86,12 @@ namespace UnityEngine
         public Transform transform
         {
             get { return (Transform)components[0]; }
+        }
+
+        /// <summary>The top object of this one's hierarchy.</summary>
+        internal GameObject root
+        {
+            get { return transform.parent == null ? this : transform.parent.gameObject.root; }
         }
 
         public bool activeSelf

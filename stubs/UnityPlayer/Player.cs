@@ -93,18 +93,13 @@ namespace UnityPlayer
         /// </summary>
         static Component Find(string name, bool withKept)
         {
-            Component component = Engine.Objects.Where(o => o.activeInHierarchy && (withKept || !Root(o).dontDestroyOnLoad))
+            Component component = Engine.Objects.Where(o => o.activeInHierarchy && (withKept || !o.root.dontDestroyOnLoad))
                 .SelectMany(o => o.components).FirstOrDefault(c => c.GetType().Name == name);
             if (component == null)
             {
                 throw new ArgumentException("no " + name + (withKept ? "" : " with buttons") + " in the loaded scene");
             }
             return component;
-        }
-
-        static GameObject Root(GameObject gameObject)
-        {
-            return gameObject.transform.parent == null ? gameObject : Root(gameObject.transform.parent.gameObject);
         }
 
         /// <summary>Calls a public method of the component, as the button wired to it would.</summary>
