@@ -25,7 +25,7 @@ public class DemoTests : PlayTest
 
         Assert.Equal("ChineseTraditional", MLManager._Instance.Language);
         Assert.Equal("開始玩", MLManager._Instance.Texts.PLAY);
-        Assert.NotNull(Find<MLDemoMain>());
+        Assert.Equal("開始玩", Find<MLDemoMain>()._test4.text);
     }
 
     static bool[] Markers()
