@@ -18,6 +18,8 @@ namespace UnityMyUnityAds
         private System.Action _handleFinished;
         private System.Action _handleSkipped;
         private System.Action _handleFailed;
+        private bool _isTryingShow = false;
+        private const float _tryShowTimeout = 30f;
 
         public bool enableTestMode = true;
 
@@ -143,7 +145,17 @@ namespace UnityMyUnityAds
                 return;
             }
 
+            // One ad at a time: a call while one is on its way fails, and the first caller keeps
+            // its handlers.
+            if (_Instance._isTryingShow) {
+                Debug.LogWarning ("-> Unity Ad is busying !");
+                if (handleFailed != null) {
+                    handleFailed ();
+                }
+                return;
+            }
 
+            _Instance._isTryingShow = true;
             _Instance._handleFinished = handleFinished;
             _Instance._handleSkipped = handleSkipped;
             _Instance._handleFailed = handleFailed;
@@ -156,7 +168,15 @@ namespace UnityMyUnityAds
         private IEnumerator TryShowAd (ZoneId zoneId)
         {
             Debug.Log ("-> Try Show Unity Ad !");
-            yield return new WaitUntil (()=>Advertisement.IsReady (zoneId.ToString ()));
+            // Unsupported, not initialized or never ready in time: the result is Failed.
+            float tryStartTime = Time.time;
+            while (!Advertisement.IsReady (zoneId.ToString ())) {
+                if (Time.time - tryStartTime >= _tryShowTimeout) {
+                    HandleShowResult (ShowResult.Failed);
+                    yield break;
+                }
+                yield return new WaitForSeconds (.1f);
+            }
 
             Debug.Log ("-> Showing unity Ad now...");
 
@@ -171,6 +191,7 @@ namespace UnityMyUnityAds
 
         private void HandleShowResult(ShowResult result)
         {
+            _isTryingShow = false;
             switch (result) {
             case ShowResult.Finished:
                 {

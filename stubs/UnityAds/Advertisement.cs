@@ -1,7 +1,8 @@
 // Stand-in for the Unity Ads SDK (UnityEngine.Advertisements): Advertisement, ShowOptions and
-// ShowResult. Initialize with a non-empty game ID initializes at once; then the placements "video"
-// and "rewardedVideo" (and the default, null) are ready. Show prints what it shows and reports
-// Finished through the result callback, or testShowResult when a test has set it.
+// ShowResult. The platform is supported unless a test sets testIsSupported to false. Initialize
+// with a non-empty game ID initializes at once; then the placements "video" and "rewardedVideo"
+// (and the default, null) are ready. Show prints what it shows and reports Finished through the
+// result callback, or testShowResult when a test has set it.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -25,6 +26,9 @@ namespace UnityEngine.Advertisements
         /// player sets it.
         /// </summary>
         public static ShowResult testShowResult = ShowResult.Finished;
+
+        /// <summary>For tests only: false stands for a runtime platform without Unity Ads.</summary>
+        public static bool testIsSupported = true;
 
         // The SDK's state, named _Instance so that the player's fresh launch starts it anew.
         private static AdsState _Instance;
@@ -52,7 +56,7 @@ namespace UnityEngine.Advertisements
 
         public static bool isSupported
         {
-            get { return true; }
+            get { return testIsSupported; }
         }
 
         public static bool isInitialized

@@ -62,6 +62,17 @@ public class DemoTests : PlayTest
     }
 
     [Fact]
+    public void UnityAdsThatNeverBecomeReadyReportFailed()
+    {
+        Advertisement.testIsSupported = false;
+        string output = Launch("unityadsdemo");
+
+        Assert.Contains("-> Unity Ads is not supported on the current runtime platform.", output);
+        Assert.Contains("-> The Ad failed to be shown.", output);
+        Assert.Equal(new[] { false, false, true }, Markers());
+    }
+
+    [Fact]
     public void AdMobDemoShowsEachAdAndReloadReleasesThem()
     {
         string output = Launch("admobdemo", "UnityMyAdDemoMain ShowInterstitialAd", "UnityMyAdDemoMain ShowRewardedVideoAd",

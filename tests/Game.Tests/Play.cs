@@ -20,6 +20,7 @@ public abstract class PlayTest
         Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
         UnityPurchasing.storePays = false;
         Advertisement.testShowResult = ShowResult.Finished;
+        Advertisement.testIsSupported = true;
     }
 
     /// <summary>Launches the build, types the lines, and returns what the program printed.</summary>
