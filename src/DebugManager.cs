@@ -46,13 +46,13 @@ public class DebugManager : MonoBehaviour {
 
     public void OnSetOk()
     {
-        PlayerPrefs.SetInt("IsDebugValueActive", 1);
         PlayerPrefs.SetInt("DebugCLRS", _dpCardLayerRefreshStyle.value);
-        // int.Parse throws on empty or non-numeric text, and nothing is saved or reloaded after
-        // the throw.
+        // int.Parse throws on empty or non-numeric text; the flag is set only after all three
+        // parse, so after a throw nothing is applied or reloaded.
         PlayerPrefs.SetInt("DebugCardLayerCount", int.Parse(_cardLayerCount.text));
         PlayerPrefs.SetInt("DebugCardTypeCount", int.Parse(_cardTypeCount.text));
         PlayerPrefs.SetInt("DebugCardCount", int.Parse(_cardCount.text));
+        PlayerPrefs.SetInt("IsDebugValueActive", 1);
 
         // Reloading the scene runs Awake again, which reads and consumes the flag set above.
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);

@@ -321,11 +321,11 @@ namespace UnityMyGoogleAds
 
         /// <summary>
         /// The rewarded wrapper is never destroyed, only stopped; a later request sets IsStop back
-        /// to false.
+        /// to false. A duplicate manager, whose Awake returned early, has none to stop.
         /// </summary>
         public void StopRewardedVideo()
         {
-            if (!_myRewardedVideo.IsStop)
+            if (_myRewardedVideo != null && !_myRewardedVideo.IsStop)
             {
                 _myRewardedVideo.IsStop = true;
                 Debug.Log("-> Stop Rewarded Video !");
@@ -377,7 +377,8 @@ namespace UnityMyGoogleAds
             float dpi = Screen.dpi;
             float devicePoint = 320; // not sure, but 320 is what I'm using for a standard value for a phone's dpi
 
-            float calculated = dpi / devicePoint;
+            // Screen.dpi is 0 when the device does not report it; the standard value is taken then.
+            float calculated = dpi > 0 ? dpi / devicePoint : 1;
 
             float offsetX = width / (4 * calculated) / 540f;
             float offsetY = height / (4 * calculated) / 960f;

@@ -76,13 +76,13 @@ namespace UnityMyGoogleAds
                     _bannerView = new BannerView(_unitedID, AdSize.MediumRectangle, AdPosition.Bottom);
                     break;
                 case AdMobManager.BannerType.POP_RECTANGLE:
-                    Vector2 _adCenter = GetRectangleAdCenterPosition();
-                    Debug.Log(string.Format("-> TAP_RECTANGLE: X -> {0} | Y -> {1}",_adCenter.x,_adCenter.y));
                     _unitedID = isTestMode ? "ca-app-pub-3940256099942544/6300978111" : "ADMOB_POP_RECTANGLE_UNIT_ID";
 
                     float mr = AdMobManager._Instance.GetRateOffset();
                     // With mr 0.5 this asks for a 500x416 ad; the int casts truncate.
                     AdSize dualSize = new AdSize((int)(1000 * mr), (int)(833 * mr));
+                    Vector2 _adCenter = GetRectangleAdCenterPosition(dualSize);
+                    Debug.Log(string.Format("-> TAP_RECTANGLE: X -> {0} | Y -> {1}",_adCenter.x,_adCenter.y));
 
                     // A zero offset means centered by the SDK; any other offset is added to the
                     // computed center and passed as absolute x, y.
@@ -159,7 +159,7 @@ namespace UnityMyGoogleAds
             _isViewBusying = false;
         }
 
-        Vector2 GetRectangleAdCenterPosition()
+        Vector2 GetRectangleAdCenterPosition(AdSize adSize)
         {
             Vector2 result = Vector2.zero;
             float width = Screen.width;
@@ -167,12 +167,13 @@ namespace UnityMyGoogleAds
             float _dpi = Screen.dpi;
             float _devicePoint = 320; // not sure, but 320 is what I'm using for a standard value for a phone's dpi
 
-            float calculated = _dpi / _devicePoint;
+            // Screen.dpi is 0 when the device does not report it; the standard value is taken then.
+            float calculated = _dpi > 0 ? _dpi / _devicePoint : 1;
 
-            // Example: 1080 wide at 320 dpi gives 1080/4 = 270, minus half the medium rectangle
-            // width, 150, so x is 120.
-            result.x = Mathf.RoundToInt((width / (4 * calculated)) - (AdSize.MediumRectangle.Width / 2f));
-            result.y = Mathf.RoundToInt((height / (4 * calculated)) - (AdSize.MediumRectangle.Height / 2f));
+            // Example: 1080 wide at 320 dpi gives 1080/4 = 270, minus half the 500 wide ad, 250,
+            // so x is 20.
+            result.x = Mathf.RoundToInt((width / (4 * calculated)) - (adSize.Width / 2f));
+            result.y = Mathf.RoundToInt((height / (4 * calculated)) - (adSize.Height / 2f));
             return result;
         }
     }

@@ -84,7 +84,7 @@ namespace UnityMyGoogleAds
         public IEnumerator TryShowInterstitialAd()
         {
             _isViewBusying = true;
-            yield return new WaitUntil(() => _interstitialAd.IsLoaded() || _isStop);
+            yield return new WaitUntil(() => _isStop || _interstitialAd.IsLoaded());
             if (_isStop)
             {
                 Debug.Log("-> Interstitial Ad Stop Try Showing !!");

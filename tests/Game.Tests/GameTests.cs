@@ -208,6 +208,21 @@ public class GameTests : PlayTest
     }
 
     [Fact]
+    public void AnInterstitialStillWaitingToLoadStopsWhenTheAdsAreReleased()
+    {
+        PlayerPrefs.SetInt("PlayCount", 3);
+        Launch("game", "set AdMobManager._isTestMode false", "IndexController OnButtonPlayClick",
+            "GameMenuManager ShowHidePanelConfirmBackToIndex true", "GameMenuManager ShowHidePanelConfirmBackToIndex true",
+            "GameMenuManager ShowHidePanelConfirmBackToIndex true", "set AdMobManager._isAutoReleaseOnSceneLoaded true");
+
+        string output = Type("GameMenuManager BackToIndex");
+
+        Assert.Contains("-> Release Interstitial Ad !", output);
+        Assert.Contains("-> Interstitial Ad Stop Try Showing !!", output);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
     public void RemoveAdsInTheGameChangesTheLayoutOnlyWhenPaid()
     {
         Launch("game", "IndexController OnButtonPlayClick");
