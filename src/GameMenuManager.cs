@@ -9,7 +9,6 @@ public class GameMenuManager : MonoBehaviour {
     /// <summary>
     /// Values are used as Animator parameter names, so renaming one breaks the animator binding.
     /// </summary>
-    [HideInInspector]
     public enum animationGameStart
     {
         IsActive

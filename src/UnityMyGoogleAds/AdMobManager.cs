@@ -17,7 +17,6 @@ namespace UnityMyGoogleAds
         /// The cast to int is used as the key of _regBanners, so each type can have at most one
         /// registered banner view.
         /// </summary>
-        [HideInInspector]
         public enum BannerType : int
         {
             FOOTER_BANNER,
