@@ -95,8 +95,8 @@ public class GameController : MonoBehaviour {
 
         _mediator.PlayerManager.SetTotalActivePlayersState(string.Empty, false, null);
         int playerIndex = _mediator.PlayerManager.GetCurrentPlayerIndex();
-        string messsage = MLManager._Instance.Texts.YOUR_TURN;
-        _mediator.PlayerManager.SetPlayerStateByIndex(playerIndex, messsage, true, (index) => {
+        string message = MLManager._Instance.Texts.YOUR_TURN;
+        _mediator.PlayerManager.SetPlayerStateByIndex(playerIndex, message, true, (index) => {
             _mediator.CardManager.TurnCard();
         });
         _mediator.PlayerManager.SetPlayerEnlargeAnimationByIndex(_mediator.PlayerManager.GetCurrentPlayerIndex(), true);

@@ -177,11 +177,11 @@ public class GameMenuManager : MonoBehaviour {
     /// </summary>
     private void ChangeLayout()
     {
-        RectTransform rect = _objGameMenuManager.GetComponent<RectTransform>();
-        rect.anchoredPosition = new Vector2(0, -65);
+        RectTransform gameMenuRect = _objGameMenuManager.GetComponent<RectTransform>();
+        gameMenuRect.anchoredPosition = new Vector2(0, -65);
 
-        RectTransform rrect = _objBackToIndex.GetComponent<RectTransform>();
-        rrect.anchoredPosition = new Vector2(-400, -41);
+        RectTransform backToIndexRect = _objBackToIndex.GetComponent<RectTransform>();
+        backToIndexRect.anchoredPosition = new Vector2(-400, -41);
 
         _objRemoveAd.SetActive(false);
     }

@@ -11,10 +11,10 @@ public class MLDemoMain : MonoBehaviour {
 
     void Start () {
 		// MLManager._Instance must already be set, or this throws NullReferenceException.
-		MLTexts obj = MLManager._Instance.Texts;
-		_test1.text = obj.RESTORE_PURCHASE;
-		_test2.text = obj.INDEX_REMOVE_AD;
-		_test3.text = obj.GAME_REMOVE_AD;
-		_test4.text = obj.PLAY;
+		MLTexts mlTexts = MLManager._Instance.Texts;
+		_test1.text = mlTexts.RESTORE_PURCHASE;
+		_test2.text = mlTexts.INDEX_REMOVE_AD;
+		_test3.text = mlTexts.GAME_REMOVE_AD;
+		_test4.text = mlTexts.PLAY;
     }
 }
