@@ -78,9 +78,9 @@ namespace UnityMyGoogleAds
                 case AdMobManager.BannerType.POP_RECTANGLE:
                     _unitedID = isTestMode ? "ca-app-pub-3940256099942544/6300978111" : "ADMOB_POP_RECTANGLE_UNIT_ID";
 
-                    float mr = AdMobManager._Instance.GetRateOffset();
-                    // With mr 0.5 this asks for a 500x416 ad; the int casts truncate.
-                    AdSize dualSize = new AdSize((int)(1000 * mr), (int)(833 * mr));
+                    float rateOffset = AdMobManager._Instance.GetRateOffset();
+                    // With a rate offset of 0.5 this asks for a 500x416 ad; the int casts truncate.
+                    AdSize dualSize = new AdSize((int)(1000 * rateOffset), (int)(833 * rateOffset));
                     Vector2 _adCenter = GetRectangleAdCenterPosition(dualSize);
                     Debug.Log(string.Format("-> TAP_RECTANGLE: X -> {0} | Y -> {1}",_adCenter.x,_adCenter.y));
 

@@ -110,7 +110,7 @@ namespace UnityMyMultiLanguage
         /// </summary>
         string ClearLanguageDataInvalidSpace(string item)
         {
-            bool _fisrtIndexOfEqualSign = true;
+            bool _isBeforeFirstEqualSign = true;
 
             int _deleteCounter = 0;
 
@@ -118,7 +118,7 @@ namespace UnityMyMultiLanguage
 
             for (int i = 0; i < item.Length; i++)
             {
-                if (item[i] != ' ' && _fisrtIndexOfEqualSign == false)
+                if (item[i] != ' ' && _isBeforeFirstEqualSign == false)
                     break;
                 if (item[i] == ' ')
                 {
@@ -129,7 +129,7 @@ namespace UnityMyMultiLanguage
                 }
                 else if (item[i] == '=')
                 {
-                    _fisrtIndexOfEqualSign = false;
+                    _isBeforeFirstEqualSign = false;
                 }
             }
             return result.ToString();
