@@ -27,7 +27,7 @@ public class DebugManager : MonoBehaviour {
             PlayerPrefs.SetInt("IsDebugValueActive", 0);
 
             // Dropdown index 0 maps to true, any other index to false.
-            _gameController.CardLayerRefreshStyle = (PlayerPrefs.GetInt("DebugCLRS") == 0) ? true : false;
+            _gameController.CardLayerRefreshStyle = PlayerPrefs.GetInt("DebugCLRS") == 0;
             _gameMediator.CardManager.CardLayerCount = PlayerPrefs.GetInt("DebugCardLayerCount");
             _gameMediator.CardManager.CardTypeCount = PlayerPrefs.GetInt("DebugCardTypeCount");
             _gameController.CardCount = PlayerPrefs.GetInt("DebugCardCount");
