@@ -1,31 +1,24 @@
 // Stand-in for the Google Mobile Ads Unity plug-in: AdRequest and its Builder, the request that
-// every LoadAd takes.
-using System.Collections.Generic;
-
+// every LoadAd takes. The stand-in answers a load by its ad unit ID alone (see AdUnit), so the test
+// devices a request names are taken and not kept.
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
-        private AdRequest(List<string> testDevices)
+        private AdRequest()
         {
-            TestDevices = testDevices.AsReadOnly();
         }
-
-        internal IList<string> TestDevices { get; private set; }
 
         public class Builder
         {
-            private readonly List<string> _testDevices = new List<string>();
-
             public Builder AddTestDevice(string deviceId)
             {
-                _testDevices.Add(deviceId);
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest(new List<string>(_testDevices));
+                return new AdRequest();
             }
         }
     }
